@@ -76,7 +76,7 @@ namespace Tests
             order.Items.Add(new ProductItem { Amount = 1, Product = new MenuItem(), Price = 200, ResultSum = 150 });
             var figures = OrderItemsHelper.GetOrderItems(order, new Named())
                 .Select(x => FormattableString.Invariant($"{x.DiscountSum} {x.DiscountPercent} {x.VATPercent} {x.VATSum:0.####} {x.DishDiscountSumIntwithoutVAT:0.####} {x.SumAfterDiscountWithoutVAT}"));
-            Assert.Equal(new[] { "50 0.25 0.18 22.8814 127.1186 150", "50 0.25 0.01 1 149 150" }, figures);
+            Assert.Equal(new[] { "50 0.25 0.18 22.8814 127.1186 150", "50 0.25 0.01 1.4851 148.5149 150" }, figures);
         }
     }
 }

@@ -220,12 +220,11 @@ namespace Resto.Front.Api.ObneRix.Helpers
             // This is a fraction, not a percent: 200 and 150 give 0.25. A zero price or a zero
             // resultSum gives 0, even when the item was fully discounted.
             discountPercent = (price == 0.0m || resultSum == 0.0m) ? 0.0m : (1.0m - (resultSum / price));
-            // Multiplication binds tighter than ??, so a null tax makes vATResult exactly 1 rather
-            // than resultSum.
-            var vATResult = resultSum * taxPercent ?? DEFAULT_AMOUNT;
+            // A null tax counts as DEFAULT_AMOUNT percent.
+            var vATResult = resultSum * (taxPercent ?? DEFAULT_AMOUNT);
             // This takes the VAT already inside a gross sum. For example, 118 at 18 gives 2124 /
-            // 118 = 18. With a null tax it gives 1 / 1 = 1.
-            vATSum = (vATResult) / ((decimal)vATMultiplier + taxPercent ?? DEFAULT_AMOUNT);
+            // 118 = 18. With a null tax it gives resultSum / 101.
+            vATSum = (vATResult) / ((decimal)vATMultiplier + (taxPercent ?? DEFAULT_AMOUNT));
             // For example, a price of 200 with a discount of 50 and VAT of 27 gives 200 - 27 - 50
             // = 123.
             dishDiscountSumIntwithoutVAT = (price - vATSum) - discountSum;
