@@ -6,7 +6,6 @@ using Resto.Front.Api.Data.Orders;
 using Resto.Front.Api.ObneRix;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace Front
 {
@@ -52,7 +51,7 @@ namespace Front
 
         public void Press(IOrder order, ICashRegisterInfo cashRegister)
         {
-            foreach (var onClick in buttons.ToList())
+            foreach (var onClick in buttons)
                 onClick(order, cashRegister);
         }
 
