@@ -26,7 +26,7 @@ namespace Front
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine($"Error: {ex.Message}");
+                    PluginContext.Log.Error(ex.Message);
                     return 1;
                 }
             }
