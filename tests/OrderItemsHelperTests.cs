@@ -72,11 +72,12 @@ namespace Tests
         {
             var order = new Order { Cashier = new Named(), CloseTime = DateTime.Now };
             order.Tables.Add(new Named());
-            order.Items.Add(new ProductItem { Amount = 1, Product = new MenuItem(), Price = 200, ResultSum = 150, TaxPercent = 18 });
+            order.Items.Add(new ProductItem { Amount = 2, Product = new MenuItem(), Price = 100, ResultSum = 150, TaxPercent = 18 });
             order.Items.Add(new ProductItem { Amount = 1, Product = new MenuItem(), Price = 200, ResultSum = 150 });
+            order.Items.Add(new ProductItem { Amount = 1, Product = new MenuItem(), Price = 200, ResultSum = 0, TaxPercent = 18 });
             var figures = OrderItemsHelper.GetOrderItems(order, new Named())
-                .Select(x => FormattableString.Invariant($"{x.DiscountSum} {x.DiscountPercent} {x.VATPercent} {x.VATSum:0.####} {x.DishDiscountSumIntwithoutVAT:0.####} {x.SumAfterDiscountWithoutVAT}"));
-            Assert.Equal(new[] { "50 0.25 0.18 22.8814 127.1186 150", "50 0.25 0.01 1.4851 148.5149 150" }, figures);
+                .Select(x => FormattableString.Invariant($"{x.DiscountSum} {x.DiscountPercent} {x.VATPercent} {x.VATSum:0.####} {x.DishDiscountSumIntwithoutVAT:0.####} {x.SumAfterDiscountWithoutVAT:0.####}"));
+            Assert.Equal(new[] { "50 0.25 0.18 22.8814 127.1186 127.1186", "50 0.25 0.01 1.4851 148.5149 148.5149", "200 1 0.18 0 0 0" }, figures);
         }
     }
 }

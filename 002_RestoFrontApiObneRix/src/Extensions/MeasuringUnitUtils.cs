@@ -6,13 +6,12 @@ namespace Resto.Front.Api.ObneRix.Extensions
     internal static class MeasuringUnitUtils
     {
         /// <summary>
-        /// The unit is kept only if it parses as a QuantityUnit name. Otherwise, including for null
+        /// The unit is kept only if it is a QuantityUnit name. Otherwise, including for null
         /// or blank input, it becomes "u".
         /// </summary>
         internal static string ValidateUnitOrDefault(this string unit)
         {
-            // Enum.TryParse also accepts numeric strings, so "1" passes and is returned unchanged.
-            return !string.IsNullOrWhiteSpace(unit) && Enum.TryParse<QuantityUnit>(unit, out var _) ? unit : QuantityUnit.u.ToString();
+            return !string.IsNullOrWhiteSpace(unit) && Enum.IsDefined(typeof(QuantityUnit), unit) ? unit : QuantityUnit.u.ToString();
         }
     }
 }

@@ -119,7 +119,7 @@ namespace Resto.Front.Api.ObneRix.Helpers
 
             var compoundComponent = compoundItem.SecondaryComponent;
 
-            CalculateProductItemValues(price: compoundComponent.Price,
+            CalculateProductItemValues(price: compoundComponent.Price * compoundItem.Amount,
                                        resultSum: compoundComponent.ResultSum,
                                        taxPercent: compoundComponent.TaxPercent,
                                        discountSum: out var discountSum,
@@ -153,7 +153,7 @@ namespace Resto.Front.Api.ObneRix.Helpers
 
             var compoundComponent = compoundItem.PrimaryComponent; 
 
-            CalculateProductItemValues(price: compoundComponent.Price,
+            CalculateProductItemValues(price: compoundComponent.Price * compoundItem.Amount,
                                        resultSum: compoundComponent.ResultSum,
                                        taxPercent: compoundComponent.TaxPercent,
                                        discountSum: out var discountSum,
@@ -183,7 +183,7 @@ namespace Resto.Front.Api.ObneRix.Helpers
 
         private static Datum CreateProductItem(IOrderProductItem productItem, Datum datum)
         {
-            CalculateProductItemValues(price: productItem.Price,
+            CalculateProductItemValues(price: productItem.Price * productItem.Amount,
                                        resultSum: productItem.ResultSum,
                                        taxPercent: productItem.TaxPercent,
                                        discountSum: out var discountSum,
@@ -210,16 +210,16 @@ namespace Resto.Front.Api.ObneRix.Helpers
         }
 
         /// <summary>
-        /// All results are per unit and based on price, so the amount never enters these figures.
+        /// The price passed in is for the whole amount, like resultSum, so every result is for the whole row.
         /// </summary>
         private static void CalculateProductItemValues(decimal price, decimal resultSum, decimal? taxPercent, out decimal discountSum, out decimal discountPercent, out decimal vATSum, out decimal dishDiscountSumIntwithoutVAT, out decimal sumAfterDiscountWithoutVAT)
         {
             var vATMultiplier = 100;
             // If price is 200 and resultSum is 150, the discount is 50.
             discountSum = (price - resultSum);
-            // This is a fraction, not a percent: 200 and 150 give 0.25. A zero price or a zero
-            // resultSum gives 0, even when the item was fully discounted.
-            discountPercent = (price == 0.0m || resultSum == 0.0m) ? 0.0m : (1.0m - (resultSum / price));
+            // This is a fraction, not a percent: 200 and 150 give 0.25. A zero price gives 0, and a
+            // zero resultSum gives 1, a full discount.
+            discountPercent = (price == 0.0m) ? 0.0m : (1.0m - (resultSum / price));
             // A null tax counts as DEFAULT_AMOUNT percent.
             var vATResult = resultSum * (taxPercent ?? DEFAULT_AMOUNT);
             // This takes the VAT already inside a gross sum. For example, 118 at 18 gives 2124 /
@@ -228,8 +228,8 @@ namespace Resto.Front.Api.ObneRix.Helpers
             // For example, a price of 200 with a discount of 50 and VAT of 27 gives 200 - 27 - 50
             // = 123.
             dishDiscountSumIntwithoutVAT = (price - vATSum) - discountSum;
-            // This equals resultSum, and no VAT is taken out despite the name.
-            sumAfterDiscountWithoutVAT = price - discountSum;
+            // This is resultSum with its VAT taken out.
+            sumAfterDiscountWithoutVAT = price - discountSum - vATSum;
         }
 
         /// <summary>
