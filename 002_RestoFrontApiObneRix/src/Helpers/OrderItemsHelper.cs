@@ -99,7 +99,7 @@ namespace Resto.Front.Api.ObneRix.Helpers
             return CreateDatum(datum: datum,
                                discountPercent: discountPercent,
                                discountSum: discountSum,
-                               dishAmountInt: 1.0m, // ServiceItem.Amount is null so we use default value
+                               dishAmountInt: DEFAULT_AMOUNT, // ServiceItem.Amount is null so we use default value
                                dishDiscountSumIntwithoutVAT: dishDiscountSumIntWithoutVAT,
                                dishMeasureUnit: orderServiceItem.Service.MeasuringUnitName.ValidateUnitOrDefault(),
 
@@ -220,11 +220,11 @@ namespace Resto.Front.Api.ObneRix.Helpers
             // This is a fraction, not a percent: 200 and 150 give 0.25. A zero price gives 0, and a
             // zero resultSum gives 1, a full discount.
             discountPercent = (price == 0.0m) ? 0.0m : (1.0m - (resultSum / price));
-            // A null tax counts as DEFAULT_AMOUNT percent.
-            var vATResult = resultSum * (taxPercent ?? DEFAULT_AMOUNT);
+            // A null tax counts as DEFAULT_VAT percent.
+            var vATResult = resultSum * (taxPercent ?? DEFAULT_VAT);
             // This takes the VAT already inside a gross sum. For example, 118 at 18 gives 2124 /
             // 118 = 18. With a null tax it gives resultSum / 101.
-            vATSum = (vATResult) / ((decimal)vATMultiplier + (taxPercent ?? DEFAULT_AMOUNT));
+            vATSum = (vATResult) / ((decimal)vATMultiplier + (taxPercent ?? DEFAULT_VAT));
             // For example, a price of 200 with a discount of 50 and VAT of 27 gives 200 - 27 - 50
             // = 123.
             dishDiscountSumIntwithoutVAT = (price - vATSum) - discountSum;
