@@ -92,7 +92,7 @@ namespace Resto.Front.Api.ObneRix.Helpers
                                        discountSum: out var discountSum,
                                        discountPercent: out var discountPercent,
                                        vATSum: out var vATSum,
-                                       dishDiscountSumIntwithoutVAT: out var dishDiscountSumIntWithoutVAT,
+                                       dishDiscountSumIntwithoutVAT: out var dishDiscountSumIntwithoutVAT,
                                        sumAfterDiscountWithoutVAT: out var sumAfterDiscountWithoutVAT);
 
             // The service uses its price as the row sum and always has an amount of 1.
@@ -100,7 +100,7 @@ namespace Resto.Front.Api.ObneRix.Helpers
                                discountPercent: discountPercent,
                                discountSum: discountSum,
                                dishAmountInt: DEFAULT_AMOUNT, // ServiceItem.Amount is null so we use default value
-                               dishDiscountSumIntwithoutVAT: dishDiscountSumIntWithoutVAT,
+                               dishDiscountSumIntwithoutVAT: dishDiscountSumIntwithoutVAT,
                                dishMeasureUnit: orderServiceItem.Service.MeasuringUnitName.ValidateUnitOrDefault(),
 
                                /*If service.Name is an empty string than there is no such a service*/
@@ -175,7 +175,7 @@ namespace Resto.Front.Api.ObneRix.Helpers
                                dishName: string.IsNullOrEmpty(compoundComponent.Product.FullName)
                                             ? compoundComponent.Product.Name
                                             : compoundComponent.Product.FullName,
-                               dishSumInt: ((int)compoundComponent.Price),
+                               dishSumInt: compoundComponent.Price,
                                vATPercent: (compoundComponent.TaxPercent ?? DEFAULT_VAT) / 100,
                                vATSum: vATSum,
                                sumAfterDiscountWithoutVAT: sumAfterDiscountWithoutVAT);
@@ -224,7 +224,7 @@ namespace Resto.Front.Api.ObneRix.Helpers
             var vATResult = resultSum * (taxPercent ?? DEFAULT_VAT);
             // This takes the VAT already inside a gross sum. For example, 118 at 18 gives 2124 /
             // 118 = 18. With a null tax it gives resultSum / 101.
-            vATSum = (vATResult) / ((decimal)vATMultiplier + (taxPercent ?? DEFAULT_VAT));
+            vATSum = vATResult / (vATMultiplier + (taxPercent ?? DEFAULT_VAT));
             // For example, a price of 200 with a discount of 50 and VAT of 27 gives 200 - 27 - 50
             // = 123.
             dishDiscountSumIntwithoutVAT = (price - vATSum) - discountSum;
@@ -237,14 +237,13 @@ namespace Resto.Front.Api.ObneRix.Helpers
         /// </summary>
         private static Datum CreateDatum(IOrder order, ICashRegisterInfo cashRegisterInfo, int orderNumber, string payments, string restaurantSection, string payTypesIsPrintCheque)
         {
-            var datum = new Datum(cashRegisterInfo.FriendlyName,
-                                  order.Cashier.Name,
-                                  order.CloseTime.Value,
-                                  orderNumber,
-                                  payments,
-                                  restaurantSection,
-                                  payTypesIsPrintCheque);
-            return datum;
+            return new Datum(cashRegisterInfo.FriendlyName,
+                             order.Cashier.Name,
+                             order.CloseTime.Value,
+                             orderNumber,
+                             payments,
+                             restaurantSection,
+                             payTypesIsPrintCheque);
         }
 
         /// <summary>
