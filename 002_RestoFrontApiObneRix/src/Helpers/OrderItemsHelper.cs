@@ -229,7 +229,7 @@ namespace Resto.Front.Api.ObneRix.Helpers
             // = 123.
             dishDiscountSumIntwithoutVAT = (price - vATSum) - discountSum;
             // This is resultSum with its VAT taken out.
-            sumAfterDiscountWithoutVAT = price - discountSum - vATSum;
+            sumAfterDiscountWithoutVAT = resultSum - vATSum;
         }
 
         /// <summary>
